@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using CurlyNotes.Models;
+
+namespace CurlyNotes
+{
+    // class NoteRepository
+    // 
+    // This class manages the data storage for the sticky notes.
+    // It creates the collection of notes in memory, and
+    // is responsible for reading and writing the contents of the XML file.
+	public class NoteRepository
+	{
+        /// <summary>
+        /// One XML file in the roaming application data folder holds every note.
+        /// </summary>
+        private string _noteCollectionFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Curly Notes.xml");
+
+        public IEnumerable<NoteModel> ReadNotes()
+        {
+            var s = new XmlSerializer(typeof(NoteModelCollection));
+
+            var f = new FileInfo(_noteCollectionFilePath);
+            if (f.Exists == true)
+            {
+                TextReader r = new StreamReader(f.FullName);
+
+                try
+                {
+                    // A file that fails to parse is handled like a missing one and returns null.
+                    // The reader is still closed in finally.
+                    var noteModelCollection = (NoteModelCollection)s.Deserialize(r);
+                    return noteModelCollection?.Notes;
+                }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    r.Close();
+                }
+            }
+            return null;
+        }
+
+        public void SaveNotes(IEnumerable<NoteModel> noteModels)
+        {
+            // Counts first so the collection array is sized exactly. This enumerates noteModels
+            // twice.
+            var noteModelCollection = new NoteModelCollection(noteModels.Count());
+            foreach (var noteModel in noteModels)
+            {
+                noteModelCollection.Add(noteModel);
+            }
+
+            var x = new XmlSerializer(typeof(NoteModelCollection));
+            // StreamWriter replaces the whole file on every save.
+            TextWriter w = new StreamWriter(_noteCollectionFilePath);
+            x.Serialize(w, noteModelCollection);
+            w.Close();
+        }
+	}
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace CurlyNotes.Views
+{
+    /// <summary>
+    /// Kind of content a note holds.
+    /// </summary>
+    public enum NoteType
+    {
+        Text,
+        List
+    }
+}
