@@ -43,6 +43,9 @@ namespace CurlyNotes
 			components = new System.ComponentModel.Container();
 			ResourceManager resources = new ResourceManager("CurlyNotes.CurlyNotes", Assembly.GetExecutingAssembly());
 			notifyIcon = new NotifyIcon(components);
+			// Adds the icon to the container itself, as Mono's NotifyIcon constructor does not, so
+			// that disposing the components removes the tray icon there too.
+			components.Add(notifyIcon);
 			notifyContextMenu = new ContextMenu();
 			newNoteMenuItem = new MenuItem();
 			separator1MenuItem = new MenuItem();

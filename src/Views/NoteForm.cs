@@ -125,7 +125,7 @@ namespace CurlyNotes.Views
 			this.Width = ScalingHelper.ScaleInt(this.Width);
 			this.Height = ScalingHelper.ScaleInt(this.Height);
 			
-			if (this._noteType == NoteType.EditBox)
+			if (this._noteType == NoteType.Text)
 			{
 				noteTextBox = new System.Windows.Forms.TextBox
 				{
@@ -328,7 +328,6 @@ namespace CurlyNotes.Views
 			//
 			// NoteForm
 			//
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(288, 272);
 			this.ControlBox = false;
 			this.DoubleBuffered = true;
@@ -403,6 +402,9 @@ namespace CurlyNotes.Views
 				{
 					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(3, 3, Convert.ToInt32(scaledWidth - 6), 17))
 				};
+				this._dragBar.MouseDown += this.noteForm_MouseDown;
+				this._dragBar.MouseMove += this.noteForm_MouseMove;
+				this._dragBar.MouseUp += this.noteform_MouseUp;
 				this.Controls.Add(this._dragBar);
 
 				this._resizeBox = new ResizeBox(this)
@@ -424,7 +426,7 @@ namespace CurlyNotes.Views
 			// the 17-high drag bar that starts at y 3.
 			Rectangle textRectangle = new Rectangle(0, 0, this.Width, this.Height);
 
-			if (this._noteType == NoteType.EditBox)
+			if (this._noteType == NoteType.Text)
 			{
 				if (ConfigurationService.IsFeatureEnabled(FeatureFlagName.USE_CHROMELESS_NOTES))
 				{
@@ -453,7 +455,7 @@ namespace CurlyNotes.Views
 		/// <summary>
 		/// The setter reads ColorScheme, so that must be assigned before Load runs. It also touches
 		/// the chrome controls and the text box, which exist only after Load in classic mode and
-		/// only for EditBox notes.
+		/// only for Text notes.
 		/// </summary>
 		public System.Int32 Scheme 
 		{
@@ -514,7 +516,7 @@ namespace CurlyNotes.Views
 
 		/// <summary>
 		/// Chromeless mode swaps between two views of the same text. The label shows it when idle
-		/// and the text box is used for editing. Both are created only for EditBox notes in
+		/// and the text box is used for editing. Both are created only for Text notes in
 		/// chromeless mode.
 		/// </summary>
 		private void ActivateTextBox(bool isActive = true)
@@ -587,9 +589,9 @@ namespace CurlyNotes.Views
 			this._isNoteMoving = false;
 		}
 		/// <summary>
-		/// Drag handler shared by the form and the label: the offset is recorded in the coordinates
-		/// of whichever control got the MouseDown, but MouseMove converts with this.PointToScreen,
-		/// so a drag begun on the label assumes the label sits at the form's client origin.
+		/// Drag handler shared by the form, the label and the drag bar: the offset and the position
+		/// are both in the coordinates of whichever control got the mouse, so the note moves by the
+		/// pointer's movement wherever that control sits.
 		/// </summary>
 		private void noteForm_MouseMove(object sender, MouseEventArgs e)
 		{

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 
-namespace CurlyNotes
+namespace CurlyNotes.Helpers
 {
     public class ScalingHelper
     {

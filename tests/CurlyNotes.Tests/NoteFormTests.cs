@@ -1,0 +1,122 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using CurlyNotes.Services;
+using CurlyNotes.ViewModels;
+using CurlyNotes.Views;
+using CurlyNotes.Views.Controls;
+using Xunit;
+
+namespace CurlyNotes.Tests
+{
+    [Collection("Notes")]
+    public class NoteFormTests
+    {
+        private static NoteViewModel NewNote(string text)
+        {
+            NoteService.CreateNewNote(text);
+            return NoteService.NoteViewModels.Last();
+        }
+
+        [Fact]
+        public void NewNote_TextBoxHoldsTextAndEditsReachModel()
+        {
+            var note = NewNote("first words");
+
+            Assert.True(note.IsOpen);
+            Assert.Equal("first words", note.View.TextBox.Text);
+            note.View.TextBox.Text = "edited words";
+            Assert.Equal("edited words", note.NoteModel.Text);
+        }
+
+        [Fact]
+        public void ReopenedNote_KeepsItsSavedBounds()
+        {
+            var note = NewNote("same size");
+            note.View.Bounds = new Rectangle(60, 70, 250, 180);
+
+            note.OnClosing();
+            note.ShowNoteView();
+
+            Assert.Equal(new Rectangle(60, 70, 250, 180), note.View.Bounds);
+        }
+
+        [Fact]
+        public void CloseBox_PressAndReleaseInside_ClosesNoteAndKeepsItListed()
+        {
+            var note = NewNote("to be closed");
+            var closeBox = NoteTestHelper.Find<CloseBox>(note.View);
+
+            NoteTestHelper.Mouse(closeBox, "OnMouseDown", 5, 5);
+            NoteTestHelper.Mouse(closeBox, "OnMouseUp", 5, 5);
+
+            Assert.False(note.IsOpen);
+            Assert.False(note.NoteModel.IsOpen);
+            Assert.Contains(note, NoteService.NoteViewModels);
+        }
+
+        [Fact]
+        public void CloseBox_ReleaseOutside_LeavesNoteOpen()
+        {
+            var note = NewNote("stays open");
+            var closeBox = NoteTestHelper.Find<CloseBox>(note.View);
+
+            NoteTestHelper.Mouse(closeBox, "OnMouseDown", 5, 5);
+            NoteTestHelper.Mouse(closeBox, "OnMouseUp", closeBox.Width + 5, 5);
+
+            Assert.True(note.IsOpen);
+        }
+
+        [Fact]
+        public void DragBar_Drag_MovesNoteBoundsByPointerMovement()
+        {
+            var note = NewNote("moved");
+            note.View.Location = new Point(100, 100);
+            var dragBar = NoteTestHelper.Find<DragBar>(note.View);
+
+            NoteTestHelper.Mouse(dragBar, "OnMouseDown", 10, 5);
+            NoteTestHelper.Mouse(dragBar, "OnMouseMove", 40, 25);
+            NoteTestHelper.Mouse(dragBar, "OnMouseUp", 40, 25);
+            NoteTestHelper.Mouse(dragBar, "OnMouseMove", 90, 85);
+
+            Assert.Equal(new Point(130, 120), note.NoteModel.Bounds.Location);
+        }
+
+        [Fact]
+        public void DragBar_DropWithinTenPixelsOfScreenEdges_SnapsToThem()
+        {
+            var note = NewNote("snapped");
+            note.View.Location = new Point(100, 100);
+            var dragBar = NoteTestHelper.Find<DragBar>(note.View);
+            var workingArea = Screen.PrimaryScreen.WorkingArea;
+
+            NoteTestHelper.Mouse(dragBar, "OnMouseDown", 0, 0);
+            NoteTestHelper.Mouse(dragBar, "OnMouseMove", -95, workingArea.Height - note.View.Height - 108);
+
+            Assert.Equal(new Point(0, workingArea.Height - note.View.Height), note.NoteModel.Bounds.Location);
+        }
+
+        [Fact]
+        public void StyleForm_ColourAndOpacityChosen_ReachModelAndOpenNote()
+        {
+            var note = NewNote("restyled");
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                timer.Stop();
+                var style = Application.OpenForms.OfType<StyleForm>().Single();
+                ((RadioButton)NoteTestHelper.Find<FlowLayoutPanel>(style).Controls[2]).Checked = true;
+                NoteTestHelper.Find<NumericUpDown>(style).Value = 60;
+                style.Close();
+            };
+            timer.Start();
+
+            note.OnShowStyleSettings();
+
+            Assert.Equal(2, note.NoteModel.ColorScheme);
+            Assert.Equal(ColorSchemeService.NoteColors[2], note.View.BackColor);
+            Assert.Equal(0.6, note.NoteModel.Opacity, 3);
+            Assert.Equal(0.6, note.View.Opacity, 3);
+        }
+    }
+}
