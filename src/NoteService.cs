@@ -24,8 +24,9 @@ namespace CurlyNotes
         {
             IDataObject clipboardBuffer = Clipboard.GetDataObject();
 
-            // Only text is taken from the clipboard. Any other clipboard content creates no note.
-            if (clipboardBuffer.GetDataPresent(DataFormats.Text))
+            // Only text is taken from the clipboard. An empty clipboard, for which GetDataObject
+            // gives null, or any other clipboard content creates no note.
+            if (clipboardBuffer != null && clipboardBuffer.GetDataPresent(DataFormats.Text))
             {
                 CreateNewNote((string)clipboardBuffer.GetData(DataFormats.Text));
             }

@@ -23,6 +23,19 @@ namespace CurlyNotes.Tests
         }
 
         [Fact]
+        public void PasteIntoNewNote_EmptyClipboard_AddsNoNote()
+        {
+            Clipboard.SetText("copied before clearing");
+            Clipboard.Clear();
+            Assert.Null(Clipboard.GetDataObject());
+            var count = NoteService.NoteViewModels.Count;
+
+            NoteService.PasteIntoNewNote();
+
+            Assert.Equal(count, NoteService.NoteViewModels.Count);
+        }
+
+        [Fact]
         public void ChromelessNote_ShowsLabelAndEditsInTextBoxUntilEscape()
         {
             var flag = ConfigurationService.Configuration.FeatureFlags
