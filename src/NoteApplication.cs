@@ -46,6 +46,9 @@ namespace CurlyNotes
 			// Adds the icon to the container itself, as Mono's NotifyIcon constructor does not, so
 			// that disposing the components removes the tray icon there too.
 			components.Add(notifyIcon);
+			// Every Application.Exit, the managers' Exit buttons included, disposes the components
+			// while the display is still open.
+			Application.ApplicationExit += (sender, e) => components.Dispose();
 			notifyContextMenu = new ContextMenu();
 			newNoteMenuItem = new MenuItem();
 			separator1MenuItem = new MenuItem();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CurlyNotes.Models;
 using CurlyNotes.Views;
@@ -27,6 +28,30 @@ namespace CurlyNotes.Tests
             var loaded = NoteService.NoteViewModels.Last();
             Assert.Equal("saved before start", loaded.NoteModel.Text);
             Assert.True(loaded.IsOpen);
+        }
+
+        [Fact]
+        public void ManagerExit_DisposesTrayIcon()
+        {
+            var application = new StartedApplication();
+            var trayIcon = (NotifyIcon)typeof(NoteApplication)
+                .GetField("notifyIcon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(application);
+            var disposed = false;
+            trayIcon.Disposed += (sender, e) => disposed = true;
+
+            var exit = NoteTestHelper.Find<ToolStrip>(NoteManagementForm.Instance).Items["exitToolStripButton"];
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                timer.Stop();
+                exit.PerformClick();
+            };
+            timer.Start();
+
+            // The message loop that Main runs, which the Exit button ends.
+            Application.Run();
+
+            Assert.True(disposed);
         }
 
         [Fact]
