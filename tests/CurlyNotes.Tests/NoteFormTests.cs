@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CurlyNotes.Services;
 using CurlyNotes.ViewModels;
@@ -94,6 +95,57 @@ namespace CurlyNotes.Tests
             NoteTestHelper.Mouse(dragBar, "OnMouseMove", -95, workingArea.Height - note.View.Height - 108);
 
             Assert.Equal(new Point(0, workingArea.Height - note.View.Height), note.NoteModel.Bounds.Location);
+        }
+
+        [Fact]
+        public void ResizeBox_Drag_ResizesNoteByPointerMovementDownTo150By29()
+        {
+            var note = NewNote("resized");
+            var size = note.View.Size;
+            var resizeBox = NoteTestHelper.Find<ResizeBox>(note.View);
+
+            NoteTestHelper.Mouse(resizeBox, "OnMouseDown", 5, 5);
+            NoteTestHelper.Mouse(resizeBox, "OnMouseMove", 55, 45);
+            Assert.Equal(size + new Size(50, 40), note.NoteModel.Bounds.Size);
+
+            NoteTestHelper.Mouse(resizeBox, "OnMouseMove", -1000, -1000);
+            NoteTestHelper.Mouse(resizeBox, "OnMouseUp", -1000, -1000);
+            Assert.Equal(new Size(150, 29), note.NoteModel.Bounds.Size);
+        }
+
+        [Fact]
+        public void NoteMenu_CaseItemsChangeTextAndDuplicateAddsNoteWithSameText()
+        {
+            var flag = ConfigurationService.Configuration.FeatureFlags
+                .Single(x => x.Name == FeatureFlagName.USE_NOTE_UTILS);
+            flag.Enabled = true;
+            var note = NewNote("Mixed Case");
+            var menu = (ContextMenuStrip)typeof(NoteForm)
+                .GetField("contextMenuStrip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(note.View);
+            try
+            {
+                var menuBox = NoteTestHelper.Find<MenuBox>(note.View);
+                NoteTestHelper.Mouse(menuBox, "OnMouseDown", 5, 5);
+                NoteTestHelper.Mouse(menuBox, "OnMouseUp", 5, 5);
+                Assert.True(menu.Visible);
+
+                menu.Items["uppercaseNoteTextMenuItem"].PerformClick();
+                Assert.Equal("MIXED CASE", note.View.TextBox.Text);
+                Assert.Equal("MIXED CASE", note.NoteModel.Text);
+                menu.Items["lowercaseNoteTextMenuItem"].PerformClick();
+                Assert.Equal("mixed case", note.View.TextBox.Text);
+                Assert.Equal("mixed case", note.NoteModel.Text);
+
+                var count = NoteService.NoteViewModels.Count;
+                menu.Items["duplicateNoteMenuItem"].PerformClick();
+                Assert.Equal(count + 1, NoteService.NoteViewModels.Count);
+                Assert.Equal("mixed case", NoteService.NoteViewModels.Last().NoteModel.Text);
+            }
+            finally
+            {
+                menu.Close();
+                flag.Enabled = false;
+            }
         }
 
         [Fact]
