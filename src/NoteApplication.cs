@@ -201,8 +201,10 @@ namespace CurlyNotes
 		
 		void aboutMenuItem_Click(object sender, System.EventArgs e)
 		{
-			var af = new AboutForm();
-			af.ShowDialog();
+			using (var af = new AboutForm())
+			{
+				af.ShowDialog();
+			}
 		}
 		
 		void clipboardMenuItem_Click(object sender, EventArgs e)

@@ -30,13 +30,15 @@ namespace CurlyNotes
 
                 try
                 {
-                    // A file that fails to parse is handled like a missing one and returns null.
+                    // A file that fails to parse is copied to the same name plus ".bak", since the
+                    // next save replaces it, and is then handled like a missing one, returning null.
                     // The reader is still closed in finally.
                     var noteModelCollection = (NoteModelCollection)s.Deserialize(r);
                     return noteModelCollection?.Notes;
                 }
                 catch (Exception)
                 {
+                    File.Copy(f.FullName, f.FullName + ".bak", true);
                 }
                 finally
                 {
@@ -57,10 +59,17 @@ namespace CurlyNotes
             }
 
             var x = new XmlSerializer(typeof(NoteModelCollection));
-            // StreamWriter replaces the whole file on every save.
+            // StreamWriter replaces the whole file on every save. The writer is closed even when
+            // serializing fails.
             TextWriter w = new StreamWriter(_noteCollectionFilePath);
-            x.Serialize(w, noteModelCollection);
-            w.Close();
+            try
+            {
+                x.Serialize(w, noteModelCollection);
+            }
+            finally
+            {
+                w.Close();
+            }
         }
 	}
 }

@@ -50,12 +50,17 @@ namespace CurlyNotes
 			g.DrawLine(outline, rect.Left, botthree,     rightthree, botthree);
 			g.DrawLine(outline, rightthree, rect.Top,    rightthree, botthree);
 			g.DrawLine(outline, rightthree, rect.Top,    rect.Right, rect.Top);
+			outline.Dispose();
 			// Fill in the two corners
-			g.FillRectangle(new SolidBrush(colorScheme.ResizeBoxBack),
+			var back = new SolidBrush(colorScheme.ResizeBoxBack);
+			g.FillRectangle(back,
 				rect.Left + 1, botthree + 1, rect.Right - 1, rect.Bottom - 1);
-			g.FillRectangle(new SolidBrush(colorScheme.ResizeBoxBack),
+			g.FillRectangle(back,
 				rightthree + 1, rect.Top + 1, rect.Right - 1, rect.Bottom - 1);
-			g.DrawLine(new Pen(colorScheme.ResizeBoxBack), rect.Right - 1, rect.Bottom - 1, rect.Right, rect.Bottom);
+			back.Dispose();
+			var corner = new Pen(colorScheme.ResizeBoxBack);
+			g.DrawLine(corner, rect.Right - 1, rect.Bottom - 1, rect.Right, rect.Bottom);
+			corner.Dispose();
 		}
 
         private void ResizeBox_MouseDown(object sender, MouseEventArgs e)

@@ -25,6 +25,8 @@ namespace CurlyNotes.Helpers
             var desktop = graphics.GetHdc();
             GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSX);
             GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY); 
+            graphics.ReleaseHdc(desktop);
+            graphics.Dispose();
         }
         
         /// <summary>

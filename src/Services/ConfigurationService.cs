@@ -56,13 +56,15 @@ namespace CurlyNotes.Services
             // Check for file existance
             if (fileInfo.Exists)
             {
-                // Create file tread
-                TextReader readFile = new StreamReader(fileInfo.FullName);
+                TextReader readFile = null;
 
-                // A corrupt or unreadable file is ignored and defaults are used. If deserializing
-                // fails, configuration stays null and gets replaced below.
+                // A corrupt or unreadable file is ignored and defaults are used. If opening or
+                // deserializing fails, configuration stays null and gets replaced below.
                 try
                 {
+                    // Create file tread
+                    readFile = new StreamReader(fileInfo.FullName);
+
                     // Deserialize
                     configuration = (ConfigurationModel)serializer.Deserialize(readFile);
 
@@ -75,7 +77,7 @@ namespace CurlyNotes.Services
                 finally
                 {
                     // Close file
-                    readFile.Close();
+                    readFile?.Close();
                 }
             }
 

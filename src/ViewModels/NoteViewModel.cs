@@ -22,14 +22,16 @@ namespace CurlyNotes.ViewModels
         public NoteModel NoteModel { get; }
 
         /// <summary>
-        /// The getter needs FontInfo to be set and builds a new Font on every call. The setter
-        /// needs an open View and updates both the model and the view.
+        /// The getter builds a new Font on every call, from the default note font when FontInfo
+        /// is not set, as the view shows it. The setter needs an open View and updates both the
+        /// model and the view.
         /// </summary>
         public Font TextFont
         {
             get
             {
-                return new Font(NoteModel.FontInfo.Family, NoteModel.FontInfo.Size, NoteModel.FontInfo.Style);
+                var fontInfo = NoteModel.FontInfo ?? new NoteModel().FontInfo;
+                return new Font(fontInfo.Family, fontInfo.Size, fontInfo.Style);
             }
             set
             {
@@ -174,13 +176,16 @@ namespace CurlyNotes.ViewModels
 
         public void OnShowStyleSettings()
         {
-            // Modal dialog. Style changes come back through the INoteStyleHandler callbacks while
-            // it is open.
-            var style = new StyleForm(TextFont, NoteModel.ColorScheme, Opacity)
+            // Modal dialog, disposed with its starting font when it closes. Style changes come back
+            // through the INoteStyleHandler callbacks while it is open.
+            using (var font = TextFont)
+            using (var style = new StyleForm(font, NoteModel.ColorScheme, Opacity)
             {
                 StyleHandler = this
-            };
-            style.ShowDialog();
+            })
+            {
+                style.ShowDialog();
+            }
         }
         
         // Set the internal state of the note model from the UI state of the note view

@@ -354,27 +354,33 @@ namespace CurlyNotes.Views
 		{
 		  ColorSchemeModel scheme = ColorScheme;
 		  Graphics        g      = e.Graphics;
+		  Pen             light    = new Pen(scheme.Light, 1);
+		  Pen             dark     = new Pen(scheme.Dark, 1);
+		  Pen             darkDark = new Pen(scheme.DarkDark, 1);
 	
 	
 		  /* draw border around text area */
-		  g.DrawLine(new Pen(scheme.Light, 1), 
+		  g.DrawLine(light, 
 			 1, 1,
 			 this.Width-2, 1);
-		  g.DrawLine(new Pen(scheme.Light, 1), 
+		  g.DrawLine(light, 
 			 1, 1,
 			 1, this.Height-2);
-		  g.DrawLine(new Pen(scheme.Dark, 1),    
+		  g.DrawLine(dark,    
 			 this.Width-2, 1,
 			 this.Width-2, this.Height-1);
-		  g.DrawLine(new Pen(scheme.Dark, 1), 
+		  g.DrawLine(dark, 
 			 1, this.Height-2,
 			 this.Width-1, this.Height-2);
-		  g.DrawLine(new Pen(scheme.DarkDark, 1),
+		  g.DrawLine(darkDark,
 			 this.Width-1, 0,
 			 this.Width-1, this.Height);
-		  g.DrawLine(new Pen(scheme.DarkDark, 1),
+		  g.DrawLine(darkDark,
 			 0, this.Height-1, 
 			 this.Width, this.Height-1);
+		  light.Dispose();
+		  dark.Dispose();
+		  darkDark.Dispose();
 		}
 
 		private void NoteForm_Load(System.Object sender, System.EventArgs e)
@@ -454,8 +460,8 @@ namespace CurlyNotes.Views
 
 		/// <summary>
 		/// The setter reads ColorScheme, so that must be assigned before Load runs. It also touches
-		/// the chrome controls and the text box, which exist only after Load in classic mode and
-		/// only for Text notes.
+		/// the chrome controls, which exist only after Load in classic mode, and the text box, which
+		/// only Text notes have.
 		/// </summary>
 		public System.Int32 Scheme 
 		{
@@ -471,8 +477,11 @@ namespace CurlyNotes.Views
 
 				this.BackColor = c.BaseColor;
 
-				this.noteTextBox.ForeColor = c.TextColor;
-				this.noteTextBox.BackColor = c.BaseColor;
+				if (this.noteTextBox != null)
+				{
+					this.noteTextBox.ForeColor = c.TextColor;
+					this.noteTextBox.BackColor = c.BaseColor;
+				}
 
 				if (!ConfigurationService.IsFeatureEnabled(FeatureFlagName.USE_CHROMELESS_NOTES))
 				{
@@ -498,7 +507,10 @@ namespace CurlyNotes.Views
 				this._closeBox.Hide();
 				this._dragBar.Hide();
 				this._resizeBox.Hide();
-				this.noteTextBox.ScrollBars = ScrollBars.None;
+				if (this.noteTextBox != null)
+				{
+					this.noteTextBox.ScrollBars = ScrollBars.None;
+				}
 			}
 		}
 
@@ -510,7 +522,10 @@ namespace CurlyNotes.Views
 				this._closeBox.Show();
 				this._dragBar.Show();
 				this._resizeBox.Show();
-				this.noteTextBox.ScrollBars = ScrollBars.Vertical;
+				if (this.noteTextBox != null)
+				{
+					this.noteTextBox.ScrollBars = ScrollBars.Vertical;
+				}
 			}
 		}
 
@@ -597,9 +612,11 @@ namespace CurlyNotes.Views
 		{
 			if (this._isNoteMoving)
 			{
+				// The pointer is taken into working-area coordinates, which SetDesktopLocation and
+				// the snapping below use.
 				Point point = this.PointToScreen(new Point(e.X, e.Y));
-				int newLeft = point.X - this._noteClickOffset.X;
-				int newTop = point.Y - this._noteClickOffset.Y;
+				int newLeft = point.X - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.X - this._noteClickOffset.X;
+				int newTop = point.Y - System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Y - this._noteClickOffset.Y;
 
 				int screenWidth =  System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width;
 				int screenHeight = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height;

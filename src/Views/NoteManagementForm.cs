@@ -158,7 +158,10 @@ namespace CurlyNotes.Views
 
         private void aboutToolStripButton_Click(object sender, EventArgs e)
         {
-            new AboutForm().ShowDialog();
+            using (var aboutForm = new AboutForm())
+            {
+                aboutForm.ShowDialog();
+            }
         }
 
         /// <summary>

@@ -166,7 +166,10 @@ namespace CurlyNotes.Views
 
         private void aboutToolStripButton_Click(object sender, EventArgs e)
         {
-            new AboutForm().ShowDialog();
+            using (var aboutForm = new AboutForm())
+            {
+                aboutForm.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -181,22 +184,30 @@ namespace CurlyNotes.Views
                 return;
 
             var theNote = NoteService.NoteViewModels[e.Index];
-            // A selected row gets a black background; other rows get the note's scheme colour.
-            // Text colour comes from the scheme in both cases.
-            var noteBackColor = e.State == DrawItemState.Selected ? Color.Black : ColorSchemeService.NoteColors[theNote.ColorScheme];
+            // A selected row gets a black background, whatever other state flags such as focus
+            // come with it; other rows get the note's scheme colour. Text colour comes from the
+            // scheme in both cases.
+            var noteBackColor = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? Color.Black : ColorSchemeService.NoteColors[theNote.ColorScheme];
             var noteTextColor = ColorSchemeService.TextColors[theNote.ColorScheme];
 
             // Obtain the string used to represent the Note.
             var noteTitle = NoteService.NoteViewModels[e.Index].Title;
 
             // Draw the background for the note, overwriting with highlight color if the note is currently selected.
-            e.Graphics.FillRectangle(new SolidBrush(noteBackColor), e.Bounds);
+            using (var noteBackBrush = new SolidBrush(noteBackColor))
+            {
+                e.Graphics.FillRectangle(noteBackBrush, e.Bounds);
+            }
 
             // Draw the string to represent the Note using the graphics of the ListBox.
-            e.Graphics.DrawString(noteTitle, theNote.TextFont, new SolidBrush(noteTextColor),
-                new PointF(e.Bounds.Left, e.Bounds.Top));
+            using (var noteTextFont = theNote.TextFont)
+            using (var noteTextBrush = new SolidBrush(noteTextColor))
+            {
+                e.Graphics.DrawString(noteTitle, noteTextFont, noteTextBrush,
+                    new PointF(e.Bounds.Left, e.Bounds.Top));
+            }
 
-            if (e.State == DrawItemState.Selected)
+            if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
                 // Draw the focus rectangle around the ListBox item.
                 e.DrawFocusRectangle();

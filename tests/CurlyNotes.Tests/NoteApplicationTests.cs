@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -73,6 +74,23 @@ namespace CurlyNotes.Tests
                 NoteTestHelper.Mouse(list, "OnMouseDoubleClick", 5, 5);
                 Assert.True(note.IsOpen);
                 manager.Hide();
+            }
+        }
+
+        [Fact]
+        public void BetterManager_DrawsSelectedRowBlackWhileListHasFocus()
+        {
+            NoteService.CreateNewNote("x");
+            var index = NoteService.NoteViewModels.Count - 1;
+            using (var bitmap = new Bitmap(100, 20))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                var e = new DrawItemEventArgs(graphics, SystemFonts.DefaultFont, new Rectangle(0, 0, 100, 20),
+                    index, DrawItemState.Selected | DrawItemState.Focus);
+                typeof(NoteManagementFormNew).GetMethod("noteListBox_DrawItem", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(NoteManagementFormNew.Instance, new object[] { null, e });
+
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(50, 10).ToArgb());
             }
         }
     }

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CurlyNotes.Models;
 using CurlyNotes.Services;
 using CurlyNotes.ViewModels;
 using CurlyNotes.Views;
@@ -169,6 +170,46 @@ namespace CurlyNotes.Tests
             Assert.Equal(ColorSchemeService.NoteColors[2], note.View.BackColor);
             Assert.Equal(0.6, note.NoteModel.Opacity, 3);
             Assert.Equal(0.6, note.View.Opacity, 3);
+        }
+
+        [Fact]
+        public void StyleForm_NoteWithoutFontInfo_StartsFromTheNoteFont()
+        {
+            var note = NewNote("no font info");
+            note.NoteModel.FontInfo = null;
+            string fontText = null;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    timer.Stop();
+                    var style = Application.OpenForms.OfType<StyleForm>().Single();
+                    fontText = style.Controls["fontButton"].Text;
+                    style.Close();
+                };
+                timer.Start();
+
+                note.OnShowStyleSettings();
+            }
+
+            Assert.Equal(note.View.TextFont.Name + ", 10pt", fontText);
+        }
+
+        [Fact]
+        public void ListNote_LoadsAndShowsItsChromeWithoutATextBox()
+        {
+            var form = new NoteForm(NoteType.List)
+            {
+                ColorScheme = new ColorSchemeModel(ColorSchemeService.NoteColors[1], ColorSchemeService.TextColors[1])
+            };
+
+            form.Show();
+            NoteTestHelper.Call(form, "OnDeactivate", System.EventArgs.Empty);
+            NoteTestHelper.Call(form, "OnActivated", System.EventArgs.Empty);
+
+            Assert.Equal(ColorSchemeService.NoteColors[1], form.BackColor);
+            Assert.True(NoteTestHelper.Find<DragBar>(form).Visible);
+            form.Close();
         }
     }
 }

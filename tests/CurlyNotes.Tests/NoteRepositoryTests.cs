@@ -34,12 +34,14 @@ namespace CurlyNotes.Tests
         }
 
         [Fact]
-        public void Read_UnreadableFile_ReturnsNull()
+        public void Read_UnreadableFile_ReturnsNullAndKeepsACopyThatSavingLeaves()
         {
             var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Curly Notes.xml");
             File.WriteAllText(path, "<CurlyNotes><Note>");
 
             Assert.Null(new NoteRepository().ReadNotes());
+            new NoteRepository().SaveNotes(new NoteModel[0]);
+            Assert.Equal("<CurlyNotes><Note>", File.ReadAllText(path + ".bak"));
         }
 
         [Fact]

@@ -76,6 +76,7 @@ namespace CurlyNotes.Views.Controls
 
             // Draw dots
             DrawDots(g, r, schemeColors.CloseBox);
+            g.Dispose();
         }
 
         private void DrawHovering()
@@ -91,13 +92,16 @@ namespace CurlyNotes.Views.Controls
             g.FillRectangle(new SolidBrush(schemeColors.DragBar), r.Left, r.Top, r.Right + 1, r.Bottom + 1);
             // DrawRectangle takes a width and height, not corners. Because Left and Top are 0,
             // passing Right and Bottom still gives the full outline.
-            g.DrawRectangle(new Pen(schemeColors.CloseBox, 1.0f), r.Left, r.Top, r.Right, r.Bottom);
+            Pen pen = new Pen(schemeColors.CloseBox, 1.0f);
+            g.DrawRectangle(pen, r.Left, r.Top, r.Right, r.Bottom);
+            pen.Dispose();
 
             // Area for drawing
             r.Inflate(-2, -3);
 
             // Draw dots
             DrawDots(g, r, schemeColors.CloseBox);
+            g.Dispose();
         }
 
         /// <summary>
@@ -121,6 +125,7 @@ namespace CurlyNotes.Views.Controls
 
             // Draw dots
             DrawDots(g, r, schemeColors.DragBar);
+            g.Dispose();
         }
 
         private void DrawDots(Graphics g, Rectangle rect, Color color)
@@ -129,12 +134,14 @@ namespace CurlyNotes.Views.Controls
             // vertically. For example, a 24-wide area gives 8x8 cells, each shrunk to 6x6 by the
             // inflate.
             double dotWidth = rect.Width / 3.0;
+            SolidBrush brush = new SolidBrush(color);
             for (int i = 0; i < 3; i++)
             {
                 Rectangle dot = new Rectangle(Convert.ToInt32(rect.X + (dotWidth * i)), Convert.ToInt32(rect.Y + ((rect.Height - dotWidth) / 2)), Convert.ToInt32(dotWidth), Convert.ToInt32(dotWidth));
                 dot.Inflate(-1, -1);
-                g.FillEllipse(new SolidBrush(color), dot);
+                g.FillEllipse(brush, dot);
             }
+            brush.Dispose();
         }
 
         private void MenuBox_MouseDown(object sender, MouseEventArgs e)
