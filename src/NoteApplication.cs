@@ -201,9 +201,9 @@ namespace CurlyNotes
 		
 		void aboutMenuItem_Click(object sender, System.EventArgs e)
 		{
-			using (var af = new AboutForm())
+			using (var aboutForm = new AboutForm())
 			{
-				af.ShowDialog();
+				aboutForm.ShowDialog();
 			}
 		}
 		

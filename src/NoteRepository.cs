@@ -21,28 +21,28 @@ namespace CurlyNotes
 
         public IEnumerable<NoteModel> ReadNotes()
         {
-            var s = new XmlSerializer(typeof(NoteModelCollection));
+            var serializer = new XmlSerializer(typeof(NoteModelCollection));
 
-            var f = new FileInfo(_noteCollectionFilePath);
-            if (f.Exists == true)
+            var fileInfo = new FileInfo(_noteCollectionFilePath);
+            if (fileInfo.Exists == true)
             {
-                TextReader r = new StreamReader(f.FullName);
+                TextReader reader = new StreamReader(fileInfo.FullName);
 
                 try
                 {
                     // A file that fails to parse is copied to the same name plus ".bak", since the
                     // next save replaces it, and is then handled like a missing one, returning null.
                     // The reader is still closed in finally.
-                    var noteModelCollection = (NoteModelCollection)s.Deserialize(r);
+                    var noteModelCollection = (NoteModelCollection)serializer.Deserialize(reader);
                     return noteModelCollection?.Notes;
                 }
                 catch (Exception)
                 {
-                    File.Copy(f.FullName, f.FullName + ".bak", true);
+                    File.Copy(fileInfo.FullName, fileInfo.FullName + ".bak", true);
                 }
                 finally
                 {
-                    r.Close();
+                    reader.Close();
                 }
             }
             return null;
@@ -58,17 +58,17 @@ namespace CurlyNotes
                 noteModelCollection.Add(noteModel);
             }
 
-            var x = new XmlSerializer(typeof(NoteModelCollection));
+            var serializer = new XmlSerializer(typeof(NoteModelCollection));
             // StreamWriter replaces the whole file on every save. The writer is closed even when
             // serializing fails.
-            TextWriter w = new StreamWriter(_noteCollectionFilePath);
+            TextWriter writer = new StreamWriter(_noteCollectionFilePath);
             try
             {
-                x.Serialize(w, noteModelCollection);
+                serializer.Serialize(writer, noteModelCollection);
             }
             finally
             {
-                w.Close();
+                writer.Close();
             }
         }
 	}

@@ -19,7 +19,7 @@ namespace CurlyNotes.Helpers
         [DllImport("gdi32.dll", EntryPoint = "GetDeviceCaps", ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
         public static extern int GetDeviceCaps(IntPtr hDC, int nIndex);
 
-        public static void Bob()
+        public static void ReadDesktopDpi()
         {
             var graphics = Graphics.FromHwnd(IntPtr.Zero);
             var desktop = graphics.GetHdc();

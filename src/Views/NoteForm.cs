@@ -147,7 +147,7 @@ namespace CurlyNotes.Views
 					this.ContextMenuStrip = this.contextMenuStrip;
 					this.NoteFormMouseDownHandler = new MouseEventHandler(this.noteForm_MouseDown);
 					this.MouseDown += this.NoteFormMouseDownHandler;
-					this.NoteFormMouseUpHandler = new MouseEventHandler(this.noteform_MouseUp);
+					this.NoteFormMouseUpHandler = new MouseEventHandler(this.noteForm_MouseUp);
 					this.MouseUp += this.NoteFormMouseUpHandler;
 					this.NoteFormMouseMoveHandler = new MouseEventHandler(this.noteForm_MouseMove);
 					this.MouseMove += this.NoteFormMouseMoveHandler;
@@ -387,8 +387,8 @@ namespace CurlyNotes.Views
 		{
 			// Width and height are turned back into unscaled units, so the rectangles below can be
 			// written in design pixels and scaled once as a whole.
-			var scaledWidth = ScalingHelper.InverseScaleInt(this.Width);
-			var scaledHeight = ScalingHelper.InverseScaleInt(this.Height);
+			var unscaledWidth = ScalingHelper.InverseScaleInt(this.Width);
+			var unscaledHeight = ScalingHelper.InverseScaleInt(this.Height);
 			
 			if (!ConfigurationService.IsFeatureEnabled(FeatureFlagName.USE_CHROMELESS_NOTES))
 			{
@@ -400,22 +400,22 @@ namespace CurlyNotes.Views
 
 				this._closeBox = new CloseBox(this)
 				{
-					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(Convert.ToInt32(scaledWidth - 19), 4, 15, 15)),
+					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(Convert.ToInt32(unscaledWidth - 19), 4, 15, 15)),
 				};
 				this.Controls.Add(this._closeBox);
 
 				this._dragBar = new DragBar(this)
 				{
-					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(3, 3, Convert.ToInt32(scaledWidth - 6), 17))
+					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(3, 3, Convert.ToInt32(unscaledWidth - 6), 17))
 				};
 				this._dragBar.MouseDown += this.noteForm_MouseDown;
 				this._dragBar.MouseMove += this.noteForm_MouseMove;
-				this._dragBar.MouseUp += this.noteform_MouseUp;
+				this._dragBar.MouseUp += this.noteForm_MouseUp;
 				this.Controls.Add(this._dragBar);
 
 				this._resizeBox = new ResizeBox(this)
 				{
-					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(Convert.ToInt32(scaledWidth - 16), Convert.ToInt32(scaledHeight - 16), 14, 14)),
+					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(Convert.ToInt32(unscaledWidth - 16), Convert.ToInt32(unscaledHeight - 16), 14, 14)),
 					Cursor = System.Windows.Forms.Cursors.SizeNWSE
 				};
 				this.Controls.Add(this._resizeBox);
@@ -599,7 +599,7 @@ namespace CurlyNotes.Views
 			this._isNoteMoving = true;
 			this._noteClickOffset = new Point(e.X, e.Y);
 		}
-		private void noteform_MouseUp(object sender, MouseEventArgs e)
+		private void noteForm_MouseUp(object sender, MouseEventArgs e)
 		{
 			this._isNoteMoving = false;
 		}

@@ -103,7 +103,7 @@ namespace CurlyNotes.Views
         /// Only a user close is turned into a hide. Application.Exit and shutdown closes go
         /// through, so the app can still end.
         /// </summary>
-        private void NoteManagementForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void NoteManagementFormNew_FormClosing(object sender, FormClosingEventArgs e)
         {
             // See: https://stackoverflow.com/a/2117692/1422992
             if (e.CloseReason == CloseReason.UserClosing)
@@ -397,7 +397,7 @@ namespace CurlyNotes.Views
             Margin = new Padding(2, 2, 2, 2);
             Name = "NoteManagementFormNew";
             Text = "Manage Notes";
-            FormClosing += NoteManagementForm_FormClosing;
+            FormClosing += NoteManagementFormNew_FormClosing;
             toolStripContainer1.ContentPanel.ResumeLayout(false);
             toolStripContainer1.TopToolStripPanel.ResumeLayout(false);
             toolStripContainer1.TopToolStripPanel.PerformLayout();

@@ -16,12 +16,12 @@ namespace CurlyNotes.Views.Controls
         /// True from mouse down until mouse up, whether the release lands inside or not. While set,
         /// enter and leave repaints are skipped so the pressed look stays.
         /// </summary>
-        private bool m_isClosing;
+        private bool m_isPressed;
         /// <summary>
         /// Tracks whether the last drawn pressed state was the inside look, so mouse move repaints
         /// only when the pointer crosses the edge.
         /// </summary>
-        private bool m_isOverCloseBox;
+        private bool m_isOverMenuBox;
 
         public MenuBox(NoteForm parentNote)
         {
@@ -36,9 +36,9 @@ namespace CurlyNotes.Views.Controls
             MouseEnter += new EventHandler(MenuBox_MouseEnter);
             MouseLeave += new EventHandler(MenuBox_MouseLeave);
 
-            // No closing events
-            m_isClosing = false;
-            m_isOverCloseBox = false;
+            // Not pressed
+            m_isPressed = false;
+            m_isOverMenuBox = false;
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace CurlyNotes.Views.Controls
         /// </summary>
         private void MenuBox_Paint(object sender, PaintEventArgs e)
         {
-            if (m_isClosing)
+            if (m_isPressed)
             {
                 DrawHilited();
             }
@@ -146,16 +146,16 @@ namespace CurlyNotes.Views.Controls
 
         private void MenuBox_MouseDown(object sender, MouseEventArgs e)
         {
-            if (!m_isClosing)
+            if (!m_isPressed)
             {
-                m_isClosing = true;
+                m_isPressed = true;
                 DrawHilited();
             }
         }
 
         void MenuBox_MouseEnter(object sender, EventArgs e)
         {
-            if (!m_isClosing)
+            if (!m_isPressed)
             {
                 DrawHovering();
             }
@@ -163,7 +163,7 @@ namespace CurlyNotes.Views.Controls
 
         void MenuBox_MouseLeave(object sender, EventArgs e)
         {
-            if (!m_isClosing)
+            if (!m_isPressed)
             {
                 DrawNormal();
             }
@@ -171,7 +171,7 @@ namespace CurlyNotes.Views.Controls
 
         private void MenuBox_MouseMove(object sender, MouseEventArgs e)
         {
-            if (m_isClosing)
+            if (m_isPressed)
             {
                 // The pointer is tested as a 1x1 rectangle against the full client area. Mouse
                 // capture keeps delivering moves with coordinates outside the control.
@@ -179,20 +179,20 @@ namespace CurlyNotes.Views.Controls
                 Rectangle r2 = new Rectangle(0, 0, Width, Height);
                 if (r2.IntersectsWith(r1))
                 {
-                    if (!m_isOverCloseBox)
+                    if (!m_isOverMenuBox)
                     {
                         DrawHilited();
-                        m_isOverCloseBox = true;
+                        m_isOverMenuBox = true;
                     }
                 }
                 else
                 {
-                    if (m_isOverCloseBox)
+                    if (m_isOverMenuBox)
                     {
                         // Dragging out of the button while pressed shows the normal look, which
                         // tells the user that releasing here does nothing.
                         DrawNormal();
-                        m_isOverCloseBox = false;
+                        m_isOverMenuBox = false;
                     }
                 }
             }
@@ -200,7 +200,7 @@ namespace CurlyNotes.Views.Controls
 
         private void MenuBox_MouseUp(object sender, MouseEventArgs e)
         {
-            if (m_isClosing)
+            if (m_isPressed)
             {
                 Rectangle r1 = new Rectangle(e.X, e.Y, 1, 1);
                 Rectangle r2 = new Rectangle(0, 0, Width, Height);
@@ -212,7 +212,7 @@ namespace CurlyNotes.Views.Controls
                     m_parentNote.OnMenuButtonClick();
                 }
                 // Cleared after any release, inside or outside, so the next press starts over.
-                m_isClosing = false;
+                m_isPressed = false;
             }
         }
     }
