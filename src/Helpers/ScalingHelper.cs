@@ -35,7 +35,7 @@ namespace CurlyNotes.Helpers
         /// </summary>
         private static int ScaleInt(int num, double scale)
         {
-            return Convert.ToInt32(Math.Ceiling(Convert.ToDouble(num) * scale));
+            return Convert.ToInt32(Math.Ceiling(num * scale));
         }
         
         /// <summary>

@@ -230,7 +230,7 @@ namespace CurlyNotes.ViewModels
             var result = MessageBox.Show("Delete note \"" + Title + "\"?",
                 "Delete Note?", MessageBoxButtons.OKCancel);
             // Only OK deletes. Deleting also closes the view and saves the file.
-            if ((result == DialogResult.OK))
+            if (result == DialogResult.OK)
             {
                 NoteService.DeleteNote(this);
             }

@@ -400,13 +400,13 @@ namespace CurlyNotes.Views
 
 				this._closeBox = new CloseBox(this)
 				{
-					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(Convert.ToInt32(unscaledWidth - 19), 4, 15, 15)),
+					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(unscaledWidth - 19, 4, 15, 15)),
 				};
 				this.Controls.Add(this._closeBox);
 
 				this._dragBar = new DragBar(this)
 				{
-					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(3, 3, Convert.ToInt32(unscaledWidth - 6), 17))
+					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(3, 3, unscaledWidth - 6, 17))
 				};
 				this._dragBar.MouseDown += this.noteForm_MouseDown;
 				this._dragBar.MouseMove += this.noteForm_MouseMove;
@@ -415,7 +415,7 @@ namespace CurlyNotes.Views
 
 				this._resizeBox = new ResizeBox(this)
 				{
-					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(Convert.ToInt32(unscaledWidth - 16), Convert.ToInt32(unscaledHeight - 16), 14, 14)),
+					Bounds = ScalingHelper.ScaleRectangle(new Rectangle(unscaledWidth - 16, unscaledHeight - 16, 14, 14)),
 					Cursor = System.Windows.Forms.Cursors.SizeNWSE
 				};
 				this.Controls.Add(this._resizeBox);
@@ -674,9 +674,8 @@ namespace CurlyNotes.Views
 		}
 		private void noteTextBox_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			// Character 27 is Escape. It leaves editing and copies the edited text back into the
-			// read-only label.
-			if (Convert.ToInt32(e.KeyChar) == 27)
+			// Escape leaves editing and copies the edited text back into the read-only label.
+			if (e.KeyChar == (char)Keys.Escape)
 			{
 				this.ActivateTextBox(false);
 			}
@@ -689,14 +688,12 @@ namespace CurlyNotes.Views
 
 		private void uppercaseNoteTextMenuItem_Click(System.Object sender, System.EventArgs e)
 		{
-			string t = this.noteTextBox.Text;
-			this.noteTextBox.Text = t.ToUpper();
+			this.noteTextBox.Text = this.noteTextBox.Text.ToUpper();
 		}
 
 		private void lowercaseNoteTextMenuItem_Click(System.Object sender, System.EventArgs e)
 		{
-			string t = this.noteTextBox.Text;
-			this.noteTextBox.Text = t.ToLower();
+			this.noteTextBox.Text = this.noteTextBox.Text.ToLower();
 		}
 
 		private void manageNotesMenuItem_Click(System.Object sender, System.EventArgs e)
