@@ -39,7 +39,9 @@ namespace CurlyNotes.Views.Controls
             ColorSchemeModel schemeColors = m_parentNote.ColorScheme;
 
             // Draw background
-            g.FillRectangle(new SolidBrush(schemeColors.DragBar), r.Left, r.Top, r.Right + 1, r.Bottom + 1);
+            SolidBrush brush = new SolidBrush(schemeColors.DragBar);
+            g.FillRectangle(brush, r.Left, r.Top, r.Right + 1, r.Bottom + 1);
+            brush.Dispose();
 
             // Area for drawing
             r.Inflate(-3, -3);
@@ -48,6 +50,7 @@ namespace CurlyNotes.Views.Controls
             Pen pen = new Pen(schemeColors.CloseBox, 2.0f);
             g.DrawLine(pen, r.Left, r.Top, r.Right, r.Bottom);
             g.DrawLine(pen, r.Left, r.Bottom, r.Right, r.Top);
+            pen.Dispose();
         }
 
         private void CloseBox_MouseDown(object sender, MouseEventArgs e)
